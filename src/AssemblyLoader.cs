@@ -31,9 +31,9 @@ namespace Agilent.TMToolkit.AssemblyLoaderUtils
                 throw;
             }            
             // Only the first configuration attribute found is used; any others are ignored.
-            object[] configStrings = assm.GetCustomAttributes(typeof(AssemblyConfigurationAttribute), true);
+            object[] configAttributes = assm.GetCustomAttributes(typeof(AssemblyConfigurationAttribute), true);
             string info = String.Empty;
-            foreach (object attribute in configStrings) {
+            foreach (object attribute in configAttributes) {
                 AssemblyConfigurationAttribute configAttribute = attribute as AssemblyConfigurationAttribute;
                 if (configAttribute != null) {
                     info = configAttribute.Configuration;
